@@ -1,0 +1,6 @@
+namespace Garretor.Dispenser.Managers.LinkWaits
+{
+    public class LinkWaitManager : ILinkWaitManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Garretor.Dispenser.UI.UserControls.LinkWaits
+{
+    public class UcLinkWait : UserControl
+    {
+    }
+}
