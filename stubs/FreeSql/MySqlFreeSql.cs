@@ -58,12 +58,13 @@ namespace FreeSql
 
             var result = new List<TReturn>();
             using var reader = command.ExecuteReader();
+            var properties = Enumerable.Range(0, reader.FieldCount).Select(i => typeof(TReturn).GetProperty(reader.GetName(i))).ToArray();
             while (reader.Read())
             {
                 var item = Activator.CreateInstance<TReturn>();
                 for (var i = 0; i < reader.FieldCount; i++)
                 {
-                    var property = typeof(TReturn).GetProperty(reader.GetName(i));
+                    var property = properties[i];
                     if (property == null || reader.IsDBNull(i)) continue;
                     var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
                     var value = reader.GetValue(i);

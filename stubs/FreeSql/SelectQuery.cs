@@ -85,9 +85,10 @@ namespace FreeSql
                 case BinaryExpression binary when binary.NodeType == ExpressionType.AndAlso:
                     return $"({Translate(binary.Left)} AND {Translate(binary.Right)})";
                 case BinaryExpression binary when Operators.ContainsKey(binary.NodeType):
-                    if (!UsesRow(binary.Right) && Evaluate(binary.Right) == null)
+                    var right = Translate(binary.Right);
+                    if (right == "NULL")
                         return $"{Translate(binary.Left)} IS {(binary.NodeType == ExpressionType.Equal ? "" : "NOT ")}NULL";
-                    return $"{Translate(binary.Left)} {Operators[binary.NodeType]} {Translate(binary.Right)}";
+                    return $"{Translate(binary.Left)} {Operators[binary.NodeType]} {right}";
                 case UnaryExpression unary when unary.NodeType == ExpressionType.Convert:
                     return Translate(unary.Operand);
                 case MemberExpression member when member.Expression is ParameterExpression:
