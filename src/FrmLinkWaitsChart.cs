@@ -151,10 +151,11 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
             try
             {
                 // RunWorkerCompleted runs on the UI thread. Setting the flag back here allows the
-                // next load.
+                // next load. A form closed meanwhile gave the flag up on closing, and another form
+                // may hold it now.
                 pbLinkWait.Visible = false;
                 chartLinkWaitFlow.Visible = true;
-                IsComplete = true;
+                if (!IsDisposed) IsComplete = true;
             }
             catch (Exception ex)
             {
@@ -440,6 +441,14 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                         while (searchIndex < linkWaitList.Count)
                         {
                             var nextLinkWait = linkWaitList[searchIndex];
+                            // A wait that began before this bucket, such as one that began before
+                            // the span, counts from the bucket's key on; one that also ended
+                            // before it counts nothing.
+                            if (nextLinkWait.WaitStartTime < nextLinkWaitListPair.Key)
+                            {
+                                nextLinkWait.WaitStartTime = nextLinkWaitListPair.Key;
+                                if (nextLinkWait.WaitEndTime < nextLinkWaitListPair.Key) nextLinkWait.WaitEndTime = nextLinkWaitListPair.Key;
+                            }
 
                             // A wait belongs to the bucket its start falls in, using the half-open
                             // range [key, key + 1h). searchIndex carries over between buckets
@@ -458,17 +467,18 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                         // ended. Example: UpStream 10:00–10:20 first adds 20 min.
                                         // Then DownStream 10:15–10:30 adds 5 min to Both, takes 5
                                         // min off UpStream (leaving 15) and adds 10 min to
-                                        // DownStream, so the three still total 30 min.
+                                        // DownStream, so the three still total 30 min. A wait that
+                                        // ends before the previous one goes wholly into Both.
                                         if (nextLinkWait.WaitStartTime < lastLinkWait.WaitEndTime.Value)
                                         {
                                             //有重复待机信息
-                                            var sleepTimeSpan = lastLinkWait.WaitEndTime.Value - nextLinkWait.WaitStartTime;
+                                            var sleepTimeSpan = (nextLinkWait.WaitEndTime.Value < lastLinkWait.WaitEndTime.Value ? nextLinkWait.WaitEndTime.Value : lastLinkWait.WaitEndTime.Value) - nextLinkWait.WaitStartTime;
                                             //重复待机时间
                                             nextLinkWaitListPair.Value["Both"] += sleepTimeSpan;
                                             //减掉重复待机时间，否则待机时间被计算2次
                                             nextLinkWaitListPair.Value[lastLinkWait.LinkType.ToString().Replace("Link", "")] -= sleepTimeSpan;
                                             //更新非重复待机时间：当前一个待机时间差当前待机时间的结束时间
-                                            nextLinkWaitListPair.Value[nextLinkWait.LinkType.ToString().Replace("Link", "")] += nextLinkWait.WaitEndTime.Value - lastLinkWait.WaitEndTime.Value;
+                                            if (nextLinkWait.WaitEndTime.Value > lastLinkWait.WaitEndTime.Value) nextLinkWaitListPair.Value[nextLinkWait.LinkType.ToString().Replace("Link", "")] += nextLinkWait.WaitEndTime.Value - lastLinkWait.WaitEndTime.Value;
                                         }
                                         else
                                         {
@@ -484,14 +494,17 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                         // above, so the full duration is added.
                                         nextLinkWaitListPair.Value[nextLinkWait.LinkType.ToString().Replace("Link", "")] += (nextLinkWait.WaitEndTime.Value - nextLinkWait.WaitStartTime);
                                     }
-                                    lastLinkWait = nextLinkWait;
+                                    // The wait that ends last stays "previous", so a later wait of
+                                    // the other type is checked against all of it.
+                                    if (nextLinkWait.WaitEndTime > lastLinkWait.WaitEndTime) lastLinkWait = nextLinkWait;
                                 }
                                 else
                                 {
                                     //跨时段待机 
                                     var copyBeyondaryEndTime = nextLinkWait.WaitEndTime.Value;
                                     //当前入数据小时统计的待机结束时间为小时内结束
-                                    linkWaitList.Insert(searchIndex + 1, new LinkWaitModel
+                                    var remainderIndex = linkWaitList.FindIndex(searchIndex + 1, w => w.WaitStartTime >= nextLinkWaitListPair.Key.AddHours(1));
+                                    linkWaitList.Insert(remainderIndex < 0 ? linkWaitList.Count : remainderIndex, new LinkWaitModel
                                     {
                                         LinkType = nextLinkWait.LinkType,
                                         WaitStartTime = nextLinkWaitListPair.Key.AddHours(1),
@@ -500,14 +513,14 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                     // A wait that runs past the bucket end is cut at that end, and
                                     // only the part inside this hour is counted. The remainder,
                                     // which starts exactly at the next bucket's key, is inserted
-                                    // right after the current index. Its start fails this bucket's
+                                    // before the first wait that starts at or after that key. Its start fails this bucket's
                                     // range test, so the sweep breaks and the next bucket picks it
                                     // up, splitting it again if needed. Example: a wait from 10:50
                                     // to 12:10 gives 10 min to 10:00, 60 min to 11:00 and 10 min
-                                    // to 12:00.
+                                    // to 12:00. The cut wait is counted on the next pass, through
+                                    // the branch above, so its overlaps count as well.
                                     nextLinkWait.WaitEndTime = nextLinkWaitListPair.Key.AddHours(1);
-                                    nextLinkWaitListPair.Value[nextLinkWait.LinkType.ToString().Replace("Link", "")] += (nextLinkWait.WaitEndTime.Value - nextLinkWait.WaitStartTime);
-                                    lastLinkWait = nextLinkWait;
+                                    continue;
                                 }
 
                             }
@@ -541,6 +554,7 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
             {
                 Debug.WriteLine(ex.Message + Environment.NewLine + ex.StackTrace);
                 _logger?.LogError(ex.Message + Environment.NewLine + ex.StackTrace);
+                this.BeginInvoke(() => { new Windows.Themes.ThemeMessageBox().Show(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
         }
 

@@ -201,7 +201,7 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                                                               for (var i = 0; i < daydata.Value.Count; i++)
                                                               {
                                                                   var item = daydata.Value.ElementAt(i);
-                                                                  chartLinkWaitColumn.Series[$@"Series{i + 1}"].Points.AddXY(daydata.Key.ToString("HH:mm"), item.Value.ToString(@"hh\:mm\:ss"));
+                                                                  chartLinkWaitColumn.Series[$@"Series{i + 1}"].Points.AddXY(daydata.Key.ToString("HH:mm"), item.Value.TotalDays);
                                                                   // Empty hours still get a point so the X categories
                                                                   // stay aligned between the two series. Only their
                                                                   // label is hidden.
@@ -218,7 +218,7 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                                                                   // Night hours are appended after the day hours, and
                                                                   // X values are plain HH:mm strings, so the axis
                                                                   // shows hours in the order they were added.
-                                                                  chartLinkWaitColumn.Series[$@"Series{i + 1}"].Points.AddXY(nightdata.Key.ToString("HH:mm"), item.Value.ToString(@"hh\:mm\:ss"));
+                                                                  chartLinkWaitColumn.Series[$@"Series{i + 1}"].Points.AddXY(nightdata.Key.ToString("HH:mm"), item.Value.TotalDays);
                                                                   if (item.Value <= TimeSpan.Zero) chartLinkWaitColumn.Series[$@"Series{i + 1}"].Points.Last().LabelForeColor = Color.Transparent;
                                                               }
                                                           }
@@ -334,8 +334,8 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
 
             // i1 and j carry over from hour to hour, so each list is swept once, in step with the
             // buckets. A pointer moves on only while the record it points at starts inside the
-            // current hour. The lists must therefore be in start-time order and start no earlier
-            // than the first hour.
+            // current hour. The lists must therefore be in start-time order. A record that starts
+            // before the hour is first cut to start at it.
             var i1 = 0;
             var j = 0;
             for (var i = 0; i < result.Count; i++)
@@ -346,6 +346,13 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                 while (i1 < gw.Count)
                 {
                     var speedConfigModel = gw[i1];
+                    // A wait that began before this hour, such as one that began before the shift,
+                    // counts from the hour on; one that also ended before it counts nothing.
+                    if (speedConfigModel.WaitStartTime < item.Key)
+                    {
+                        speedConfigModel.WaitStartTime = item.Key;
+                        if (speedConfigModel.WaitEndTime < item.Key) speedConfigModel.WaitEndTime = item.Key;
+                    }
                     if (speedConfigModel.WaitStartTime >= item.Key && speedConfigModel.WaitStartTime < item.Key.AddHours(1))
                     {
                         // 当前item值区段内
@@ -394,6 +401,13 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                 while (j < nw.Count)
                 {
                     var speedConfigModel = nw[j];
+                    // A wait that began before this hour, such as one that began before the shift,
+                    // counts from the hour on; one that also ended before it counts nothing.
+                    if (speedConfigModel.WaitStartTime < item.Key)
+                    {
+                        speedConfigModel.WaitStartTime = item.Key;
+                        if (speedConfigModel.WaitEndTime < item.Key) speedConfigModel.WaitEndTime = item.Key;
+                    }
                     if (speedConfigModel.WaitStartTime >= item.Key && speedConfigModel.WaitStartTime < item.Key.AddHours(1))
                     {
                         // 当前item值区段内

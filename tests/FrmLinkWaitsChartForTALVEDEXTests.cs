@@ -115,6 +115,9 @@ namespace Garretor.Dispenser.Tests
         {
             // A wait running over the hour: 10, 60 and 10 minutes.
             Insert(LinkType.CurrentLinkWait, At(0, "09:50"), At(0, "11:10"));
+            // Begun, or begun and ended, before the shift: counted from its first hour on.
+            Insert(LinkType.CurrentLinkWait, At(0, "08:05"), At(0, "07:50"), At(0, "08:05"));
+            Insert(LinkType.PreLinkWait, At(0, "08:01"), At(0, "07:00"), At(0, "07:30"));
             // A chain of one type: only the last wait stays.
             Insert(LinkType.PreLinkWait, At(0, "13:00"), At(0, "13:20"));
             Insert(LinkType.PreLinkWait, At(0, "13:10"), At(0, "13:30"));
@@ -126,9 +129,9 @@ namespace Garretor.Dispenser.Tests
             Insert(LinkType.PreLinkWait, At(0, "16:00"), null);
             Insert(LinkType.PreLinkWait, At(1, "09:00"), At(0, "17:00"), At(0, "17:10"));
 
-            Open(Totals("txtUpStream", "01:20:00", "01:20:00", "00:00:00"));
+            Open(Totals("txtUpStream", "01:25:00", "01:25:00", "00:00:00"));
 
-            Assert.That(Minutes("Series1"), Is.EqualTo(Hours((1, 10), (2, 60), (3, 10))));
+            Assert.That(Minutes("Series1"), Is.EqualTo(Hours((0, 5), (1, 10), (2, 60), (3, 10))));
             Assert.That(Minutes("Series2"), Is.EqualTo(Hours((5, 15), (7, 10))));
             Assert.That(Find<Label>(_form, "txtDownStream").Text, Is.EqualTo(Totals("txtDownStream", "00:25:00", "00:25:00", "00:00:00")));
         }

@@ -141,11 +141,15 @@ namespace Garretor.Dispenser.Tests
         public void Buckets_StartAtTheSpansHourPlusGradationAndSplitWaitsAtTheHour()
         {
             Insert(LinkType.UpStream, "2026-12-10 10:50", "2026-12-10 12:10");
+            // Begun, or begun and ended, before the first bucket: counted from its key on.
+            Insert(LinkType.DownStream, "2026-12-10 10:30", "2026-12-10 09:40", "2026-12-10 10:05");
+            Insert(LinkType.UpStream, "2026-12-10 10:30", "2026-12-10 09:00", "2026-12-10 09:20");
 
             Open("2026-12-10 10:30", "2026-12-10 13:00");
 
             Assert.That(_form.eachTimeLinkWaitKeyPairs.Keys, Is.EqualTo(new[] { "202612101000", "202612101100", "202612101200" }));
             Assert.That(Seconds("UpStream"), Is.EqualTo(new double[] { 600, 3600, 600 }));
+            Assert.That(Seconds("DownStream"), Is.EqualTo(new double[] { 300, 0, 0 }));
         }
 
         [Test]
@@ -153,10 +157,19 @@ namespace Garretor.Dispenser.Tests
         {
             Insert(LinkType.UpStream, "2026-12-10 10:00", "2026-12-10 10:20");
             Insert(LinkType.DownStream, "2026-12-10 10:15", "2026-12-10 10:30");
+            // One wait wholly inside the other, then one running over the hour.
+            Insert(LinkType.UpStream, "2026-12-10 11:00", "2026-12-10 11:50");
+            Insert(LinkType.DownStream, "2026-12-10 11:10", "2026-12-10 11:20");
+            Insert(LinkType.DownStream, "2026-12-10 11:40", "2026-12-10 12:10");
+            // Both running over the hour, the later ending first.
+            Insert(LinkType.UpStream, "2026-12-10 12:50", "2026-12-10 13:20");
+            Insert(LinkType.DownStream, "2026-12-10 12:55", "2026-12-10 13:05");
 
-            Open("2026-12-10 10:00", "2026-12-10 11:00");
+            Open("2026-12-10 10:00", "2026-12-10 14:00");
 
-            Assert.That(new[] { Seconds("UpStream")[0], Seconds("DownStream")[0], Seconds("Both")[0] }, Is.EqualTo(new double[] { 900, 600, 300 }));
+            Assert.That(Seconds("UpStream"), Is.EqualTo(new double[] { 900, 1800, 300, 900 }));
+            Assert.That(Seconds("DownStream"), Is.EqualTo(new double[] { 600, 600, 600, 0 }));
+            Assert.That(Seconds("Both"), Is.EqualTo(new double[] { 300, 1200, 300, 300 }));
         }
 
         [Test]

@@ -18,17 +18,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>
-        /// Adds a point labelled with the X value. A Y string on a Time series is a time of day,
-        /// kept as a fraction of a day; any other Y is kept as a number.
+        /// Adds a point labelled with the X value; each Y is kept as a number.
         /// </summary>
         public int AddXY(object xValue, params object[] yValue)
         {
             Add(new DataPoint
             {
                 AxisLabel = Convert.ToString(xValue, CultureInfo.CurrentCulture),
-                YValues = yValue.Select(y => y is string text && _series.YValueType == ChartValueType.Time
-                                                 ? DateTime.Parse(text, CultureInfo.InvariantCulture).TimeOfDay.TotalDays
-                                                 : Convert.ToDouble(y, CultureInfo.InvariantCulture)).ToArray()
+                YValues = yValue.Select(y => Convert.ToDouble(y, CultureInfo.InvariantCulture)).ToArray()
             });
             return Count - 1;
         }
