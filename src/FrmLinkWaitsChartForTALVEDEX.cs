@@ -53,8 +53,9 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
         chartLinkWaitColumn.Titles["Title2"].Text = GlobalInternationalizationManager.Language.Get("garretor.dispenser.linkwaits", nameof(FrmLinkWaitsChartForTALVEDEX), "chartLinkWaitColumnTitle2");
         chartLinkWaitColumn.Titles["Title3"].Text = GlobalInternationalizationManager.Language.Get("garretor.dispenser.linkwaits", nameof(FrmLinkWaitsChartForTALVEDEX), "chartLinkWaitColumnTitle3");
 
-    #endregion
     }
+
+    #endregion
 
     #region
 
@@ -94,7 +95,7 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
         // ≈ 0.0417 day, with a tick every 5 minutes. No single bucket can hold more than an hour,
         // since pieces are clipped to the hour.
         chartLinkWaitColumn.ChartAreas[0].AxisY.Maximum = new TimeSpan(1, 0, 0).TotalDays;
-        chartLinkWaitColumn.ChartAreas[0].AxisY.Minimum = new TimeSpan(0, 0, 0).TotalDays;
+        chartLinkWaitColumn.ChartAreas[0].AxisY.Minimum = TimeSpan.Zero.TotalDays;
         chartLinkWaitColumn.ChartAreas[0].AxisY.IsMarginVisible = false;
         chartLinkWaitColumn.ChartAreas[0].AxisY.TitleForeColor = foreColor;
         chartLinkWaitColumn.ChartAreas[0].AxisY.LabelStyle.ForeColor = foreColor;
@@ -254,32 +255,32 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
             // The filter is built as SQL first and reused through WithSql, so the second query
             // reads only LinkType, WaitStartTime and WaitEndTime into LinkWaitModel. Rows are
             // picked by CreationTime within the shift and must have both wait times set.
-            var gwSql = GlobalManager.Instance
-                                     .FreeSql.Select<LinkWaitEntity>()
-                                     .Where(w => w.CreationTime >= expressionStartTime && w.CreationTime <= expressionEndTime && (DateTime?)w.WaitStartTime != null && (DateTime?)w.WaitEndTime != null && (int?)w.LinkType == (int)LinkType.CurrentLinkWait)
-                                     .ToSql();
+            var currentLinkWaitSql = GlobalManager.Instance
+                                                  .FreeSql.Select<LinkWaitEntity>()
+                                                  .Where(w => w.CreationTime >= expressionStartTime && w.CreationTime <= expressionEndTime && w.WaitStartTime != null && w.WaitEndTime != null && w.LinkType == LinkType.CurrentLinkWait)
+                                                  .ToSql();
 
             // Rows are sorted by CreationTime, and the overlap check and hourly sweep below take
             // this as start-time order. Duplicates, as LinkWaitComparator defines them, are
             // removed before the overlap check.
-            var gw = GlobalManager.Instance.FreeSql.Select<LinkWaitEntity>()
-                                  .WithSql($"{gwSql}")
-                                  .OrderBy(w => w.CreationTime)
-                                  .ToList<LinkWaitModel>("LinkType,WaitStartTime,WaitEndTime")
-                                  .Distinct(new LinkWaitComparator())
-                                  .ToList();
+            var currentLinkWaits = GlobalManager.Instance.FreeSql.Select<LinkWaitEntity>()
+                                                .WithSql(currentLinkWaitSql)
+                                                .OrderBy(w => w.CreationTime)
+                                                .ToList<LinkWaitModel>("LinkType,WaitStartTime,WaitEndTime")
+                                                .Distinct(new LinkWaitComparator())
+                                                .ToList();
 
-            var nwSql = GlobalManager.Instance
-                                     .FreeSql.Select<LinkWaitEntity>()
-                                     .Where(w => w.CreationTime >= expressionStartTime && w.CreationTime <= expressionEndTime && (DateTime?)w.WaitStartTime != null && (DateTime?)w.WaitEndTime != null && (int?)w.LinkType == (int)LinkType.PreLinkWait)
-                                     .ToSql();
+            var preLinkWaitSql = GlobalManager.Instance
+                                              .FreeSql.Select<LinkWaitEntity>()
+                                              .Where(w => w.CreationTime >= expressionStartTime && w.CreationTime <= expressionEndTime && w.WaitStartTime != null && w.WaitEndTime != null && w.LinkType == LinkType.PreLinkWait)
+                                              .ToSql();
 
-            var nw = GlobalManager.Instance.FreeSql.Select<LinkWaitEntity>()
-                                  .WithSql($"{nwSql}")
-                                  .OrderBy(w => w.CreationTime)
-                                  .ToList<LinkWaitModel>("LinkType,WaitStartTime,WaitEndTime")
-                                  .Distinct(new LinkWaitComparator())
-                                  .ToList();
+            var preLinkWaits = GlobalManager.Instance.FreeSql.Select<LinkWaitEntity>()
+                                            .WithSql(preLinkWaitSql)
+                                            .OrderBy(w => w.CreationTime)
+                                            .ToList<LinkWaitModel>("LinkType,WaitStartTime,WaitEndTime")
+                                            .Distinct(new LinkWaitComparator())
+                                            .ToList();
 
 
             // When a wait ends after the next one starts, the earlier one is dropped and the later
@@ -290,28 +291,28 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
             // 在绘图之前先对数据进行审查。
 
             // 当前联机等待
-            for (var i = 0; i < gw.Count - 1; i++)
+            for (var i = 0; i < currentLinkWaits.Count - 1; i++)
             {
-                if (gw[i].WaitEndTime > gw[i + 1].WaitStartTime)
+                if (currentLinkWaits[i].WaitEndTime > currentLinkWaits[i + 1].WaitStartTime)
                 {
-                    errList.Add(gw[i]);
+                    errList.Add(currentLinkWaits[i]);
                 }
             }
 
             // Removal happens after the scan so the indices used in the loop do not shift.
-            gw.RemoveAll(x => errList.Contains(x));
+            currentLinkWaits.RemoveAll(x => errList.Contains(x));
             errList.Clear();
 
             // 前段联机等待
-            for (var i = 0; i < nw.Count - 1; i++)
+            for (var i = 0; i < preLinkWaits.Count - 1; i++)
             {
-                if (nw[i].WaitEndTime > nw[i + 1].WaitStartTime)
+                if (preLinkWaits[i].WaitEndTime > preLinkWaits[i + 1].WaitStartTime)
                 {
-                    errList.Add(nw[i]);
+                    errList.Add(preLinkWaits[i]);
                 }
             }
 
-            nw.RemoveAll(x => errList.Contains(x));
+            preLinkWaits.RemoveAll(x => errList.Contains(x));
             errList.Clear();
 
             // 组装数据。
@@ -343,43 +344,43 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                 var item = result.ElementAt(i);
 
                 // i1 当前联机等待衍生数量
-                while (i1 < gw.Count)
+                while (i1 < currentLinkWaits.Count)
                 {
-                    var speedConfigModel = gw[i1];
+                    var linkWaitModel = currentLinkWaits[i1];
                     // A wait that began before this hour, such as one that began before the shift,
                     // counts from the hour on; one that also ended before it counts nothing.
-                    if (speedConfigModel.WaitStartTime < item.Key)
+                    if (linkWaitModel.WaitStartTime < item.Key)
                     {
-                        speedConfigModel.WaitStartTime = item.Key;
-                        if (speedConfigModel.WaitEndTime < item.Key) speedConfigModel.WaitEndTime = item.Key;
+                        linkWaitModel.WaitStartTime = item.Key;
+                        if (linkWaitModel.WaitEndTime < item.Key) linkWaitModel.WaitEndTime = item.Key;
                     }
-                    if (speedConfigModel.WaitStartTime >= item.Key && speedConfigModel.WaitStartTime < item.Key.AddHours(1))
+                    if (linkWaitModel.WaitStartTime >= item.Key && linkWaitModel.WaitStartTime < item.Key.AddHours(1))
                     {
                         // 当前item值区段内
-                        if (speedConfigModel.WaitEndTime != null && speedConfigModel.WaitEndTime <= item.Key.AddHours(1))
+                        if (linkWaitModel.WaitEndTime != null && linkWaitModel.WaitEndTime <= item.Key.AddHours(1))
                         {
                             // 结束时间在item值区段内的情况。
-                            item.Value["UpStream"] += speedConfigModel.WaitEndTime.Value - speedConfigModel.WaitStartTime;
+                            item.Value["UpStream"] += linkWaitModel.WaitEndTime.Value - linkWaitModel.WaitStartTime;
                         }
                         else
                         {
                             // 如果超出下一个小时的长度，截取并创建新的对象，更新列表。
-                            var end2 = speedConfigModel.WaitEndTime.Value;
+                            var waitEndTime = linkWaitModel.WaitEndTime.Value;
                             // A wait running past the end of the hour is cut at the hour. The part
                             // inside is counted now, and the rest is inserted right after it,
                             // starting at the next hour, so the next bucket picks it up. For
                             // example, in the 08:00 bucket a wait of 08:50–10:10 adds 10 min and
                             // leaves 09:00–10:10. That remainder adds 60 min at 09:00 and leaves
                             // 10:00–10:10 for the 10:00 bucket.
-                            gw.Insert(i1 + 1,
-                                      new LinkWaitModel
-                                      {
-                                          LinkType = LinkType.CurrentLinkWait,
-                                          WaitStartTime = item.Key.AddHours(1),
-                                          WaitEndTime = end2
-                                      });
-                            speedConfigModel.WaitEndTime = item.Key.AddHours(1);
-                            item.Value["UpStream"] += speedConfigModel.WaitEndTime.Value - speedConfigModel.WaitStartTime;
+                            currentLinkWaits.Insert(i1 + 1,
+                                                    new LinkWaitModel
+                                                    {
+                                                        LinkType = LinkType.CurrentLinkWait,
+                                                        WaitStartTime = item.Key.AddHours(1),
+                                                        WaitEndTime = waitEndTime
+                                                    });
+                            linkWaitModel.WaitEndTime = item.Key.AddHours(1);
+                            item.Value["UpStream"] += linkWaitModel.WaitEndTime.Value - linkWaitModel.WaitStartTime;
                         }
                     }
                     else
@@ -395,40 +396,40 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                 // adds it when the sweep meets a record of a later hour, and then i1 is still
                 // inside the list. This line adds it when the list has run out, including for
                 // every hour after that.
-                if (i1 >= gw.Count) upStreamTotalTimes += item.Value["UpStream"];
+                if (i1 >= currentLinkWaits.Count) upStreamTotalTimes += item.Value["UpStream"];
 
                 // j 前段联机等待衍生数量
-                while (j < nw.Count)
+                while (j < preLinkWaits.Count)
                 {
-                    var speedConfigModel = nw[j];
+                    var linkWaitModel = preLinkWaits[j];
                     // A wait that began before this hour, such as one that began before the shift,
                     // counts from the hour on; one that also ended before it counts nothing.
-                    if (speedConfigModel.WaitStartTime < item.Key)
+                    if (linkWaitModel.WaitStartTime < item.Key)
                     {
-                        speedConfigModel.WaitStartTime = item.Key;
-                        if (speedConfigModel.WaitEndTime < item.Key) speedConfigModel.WaitEndTime = item.Key;
+                        linkWaitModel.WaitStartTime = item.Key;
+                        if (linkWaitModel.WaitEndTime < item.Key) linkWaitModel.WaitEndTime = item.Key;
                     }
-                    if (speedConfigModel.WaitStartTime >= item.Key && speedConfigModel.WaitStartTime < item.Key.AddHours(1))
+                    if (linkWaitModel.WaitStartTime >= item.Key && linkWaitModel.WaitStartTime < item.Key.AddHours(1))
                     {
                         // 当前item值区段内
-                        if (speedConfigModel.WaitEndTime <= item.Key.AddHours(1))
+                        if (linkWaitModel.WaitEndTime <= item.Key.AddHours(1))
                         {
                             // 结束时间在item值区段内的情况。
-                            item.Value["DownStream"] += speedConfigModel.WaitEndTime.Value - speedConfigModel.WaitStartTime;
+                            item.Value["DownStream"] += linkWaitModel.WaitEndTime.Value - linkWaitModel.WaitStartTime;
                         }
                         else
                         {
                             // 如果超出下一个小时的长度，截取并创建新的对象，更新列表。
-                            var end2 = speedConfigModel.WaitEndTime.Value;
-                            nw.Insert(j + 1,
-                                      new LinkWaitModel
-                                      {
-                                          LinkType = LinkType.PreLinkWait,
-                                          WaitStartTime = item.Key.AddHours(1),
-                                          WaitEndTime = end2
-                                      });
-                            speedConfigModel.WaitEndTime = item.Key.AddHours(1);
-                            item.Value["DownStream"] += speedConfigModel.WaitEndTime.Value - speedConfigModel.WaitStartTime;
+                            var waitEndTime = linkWaitModel.WaitEndTime.Value;
+                            preLinkWaits.Insert(j + 1,
+                                                new LinkWaitModel
+                                                {
+                                                    LinkType = LinkType.PreLinkWait,
+                                                    WaitStartTime = item.Key.AddHours(1),
+                                                    WaitEndTime = waitEndTime
+                                                });
+                            linkWaitModel.WaitEndTime = item.Key.AddHours(1);
+                            item.Value["DownStream"] += linkWaitModel.WaitEndTime.Value - linkWaitModel.WaitStartTime;
                         }
                     }
                     else
@@ -441,7 +442,7 @@ public partial class FrmLinkWaitsChartForTALVEDEX : ThemeForm
                 }
 
                 // Same once-per-bucket rule as the upstream sweep.
-                if (j >= nw.Count) downStreamTotalTimes += item.Value["DownStream"];
+                if (j >= preLinkWaits.Count) downStreamTotalTimes += item.Value["DownStream"];
             }
         }
         catch
