@@ -222,14 +222,14 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                              {
                                  if (linkWaitKeyPairs.ContainsKey(dtStartTime.ToString("yyyyMMddHH")))
                                  {
-                                     var keypari = linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Where(w => w.Key == dataList[i].LinkType).LastOrDefault();
-                                     if (keypari.Value != null)
+                                     var keypair = linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Where(w => w.Key == dataList[i].LinkType).LastOrDefault();
+                                     if (keypair.Value != null)
                                      {
-                                         if (dtStartTime.Between(keypari.Value.Item1, keypari.Value.Item2) && keypari.Value.Item2 < dtEndTime)
+                                         if (dtStartTime.Between(keypair.Value.Item1, keypair.Value.Item2) && keypair.Value.Item2 < dtEndTime)
                                          {
-                                             var adjustkeypari = new KeyValuePair<LinkType, Tuple<DateTime, DateTime>>(dataList[i].LinkType, Tuple.Create(keypari.Value.Item1, dtEndTime));
-                                             linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Remove(keypari);
-                                             linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Add(adjustkeypari);
+                                             var adjustKeypair = new KeyValuePair<LinkType, Tuple<DateTime, DateTime>>(dataList[i].LinkType, Tuple.Create(keypair.Value.Item1, dtEndTime));
+                                             linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Remove(keypair);
+                                             linkWaitKeyPairs[dtStartTime.ToString("yyyyMMddHH")].Add(adjustKeypair);
                                          }
                                          else
                                          {
@@ -272,14 +272,14 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                         for (int i = 1; i < data.Value.Count; i++)
                         {
                             var kpCompareStart = DateTime.MinValue;
-                            var kpComparetEnd = DateTime.MinValue;
+                            var kpCompareEnd = DateTime.MinValue;
                             if (data.Value[i].Key != kpSource.Key)
                             {
                                 if (data.Value[i].Value.Item1 <= kpSource.Value.Item2)
                                 {
                                     kpCompareStart = kpSource.Value.Item1 > data.Value[i].Value.Item1 ? kpSource.Value.Item1 : data.Value[i].Value.Item1;
-                                    kpComparetEnd = kpSource.Value.Item2 < data.Value[i].Value.Item2 ? kpSource.Value.Item2 : data.Value[i].Value.Item2;
-                                    eachTimeLinkWaitKeyPairs[data.Key]["Both"] += (kpComparetEnd - kpCompareStart).TotalSeconds;
+                                    kpCompareEnd = kpSource.Value.Item2 < data.Value[i].Value.Item2 ? kpSource.Value.Item2 : data.Value[i].Value.Item2;
+                                    eachTimeLinkWaitKeyPairs[data.Key]["Both"] += (kpCompareEnd - kpCompareStart).TotalSeconds;
                                 }
                             }
                             // Anaysis data
@@ -308,7 +308,7 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                         eachTimeLinkWaitKeyPairs[data.Key]["DownStream"] += (kpCompareStart - kpSource.Value.Item1).TotalSeconds;
                                         break;
                                 }
-                                kpSource = new KeyValuePair<LinkType, Tuple<DateTime, DateTime>>(kpSource.Key, Tuple.Create(kpComparetEnd, kpSource.Value.Item2));
+                                kpSource = new KeyValuePair<LinkType, Tuple<DateTime, DateTime>>(kpSource.Key, Tuple.Create(kpCompareEnd, kpSource.Value.Item2));
                             }
 
                             // ReportProgress
@@ -472,11 +472,11 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                         if (nextLinkWait.WaitStartTime < lastLinkWait.WaitEndTime.Value)
                                         {
                                             //有重复待机信息
-                                            var sleepTimeSpan = (nextLinkWait.WaitEndTime.Value < lastLinkWait.WaitEndTime.Value ? nextLinkWait.WaitEndTime.Value : lastLinkWait.WaitEndTime.Value) - nextLinkWait.WaitStartTime;
+                                            var overlapTimeSpan = (nextLinkWait.WaitEndTime.Value < lastLinkWait.WaitEndTime.Value ? nextLinkWait.WaitEndTime.Value : lastLinkWait.WaitEndTime.Value) - nextLinkWait.WaitStartTime;
                                             //重复待机时间
-                                            nextLinkWaitListPair.Value["Both"] += sleepTimeSpan;
+                                            nextLinkWaitListPair.Value["Both"] += overlapTimeSpan;
                                             //减掉重复待机时间，否则待机时间被计算2次
-                                            nextLinkWaitListPair.Value[lastLinkWait.LinkType.ToString().Replace("Link", "")] -= sleepTimeSpan;
+                                            nextLinkWaitListPair.Value[lastLinkWait.LinkType.ToString().Replace("Link", "")] -= overlapTimeSpan;
                                             //更新非重复待机时间：当前一个待机时间差当前待机时间的结束时间
                                             if (nextLinkWait.WaitEndTime.Value > lastLinkWait.WaitEndTime.Value) nextLinkWaitListPair.Value[nextLinkWait.LinkType.ToString().Replace("Link", "")] += nextLinkWait.WaitEndTime.Value - lastLinkWait.WaitEndTime.Value;
                                         }
@@ -501,14 +501,14 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                                 else
                                 {
                                     //跨时段待机 
-                                    var copyBeyondaryEndTime = nextLinkWait.WaitEndTime.Value;
+                                    var copyBoundaryEndTime = nextLinkWait.WaitEndTime.Value;
                                     //当前入数据小时统计的待机结束时间为小时内结束
                                     var remainderIndex = linkWaitList.FindIndex(searchIndex + 1, w => w.WaitStartTime >= nextLinkWaitListPair.Key.AddHours(1));
                                     linkWaitList.Insert(remainderIndex < 0 ? linkWaitList.Count : remainderIndex, new LinkWaitModel
                                     {
                                         LinkType = nextLinkWait.LinkType,
                                         WaitStartTime = nextLinkWaitListPair.Key.AddHours(1),
-                                        WaitEndTime = copyBeyondaryEndTime
+                                        WaitEndTime = copyBoundaryEndTime
                                     });
                                     // A wait that runs past the bucket end is cut at that end, and
                                     // only the part inside this hour is counted. The remainder,
@@ -637,9 +637,9 @@ namespace Garretor.Dispenser.UI.Forms.LinkWaits
                 });
                 eachTimeLinkWaitKeyPairs.ForEach((keypair) =>
                 {
-                    chartLinkWaitFlow.Series["AreaSeries1"].Points.AddXY((object)keypair.Key, keypair.Value["UpStream"]);
-                    chartLinkWaitFlow.Series["AreaSeries2"].Points.AddXY((object)keypair.Key, keypair.Value["DownStream"]);
-                    chartLinkWaitFlow.Series["AreaSeries3"].Points.AddXY((object)keypair.Key, keypair.Value["Both"]);
+                    chartLinkWaitFlow.Series["AreaSeries1"].Points.AddXY(keypair.Key, keypair.Value["UpStream"]);
+                    chartLinkWaitFlow.Series["AreaSeries2"].Points.AddXY(keypair.Key, keypair.Value["DownStream"]);
+                    chartLinkWaitFlow.Series["AreaSeries3"].Points.AddXY(keypair.Key, keypair.Value["Both"]);
                     // Zero and negative points are kept so that all three stacked series have one
                     // point per hour and line up by index. Only their labels are hidden.
                     if (keypair.Value["UpStream"] <= 0) chartLinkWaitFlow.Series["AreaSeries1"].Points.Last().LabelForeColor = System.Drawing.Color.Transparent;
